@@ -1,0 +1,11 @@
+using UnityEngine;
+public class ItemsRoot_Pass : MonoBehaviour {
+
+	public static GameObject go;
+
+	void Awake () {
+		// Static handle to this object; the last one to run Awake wins.
+		go = gameObject;
+	}
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Piano : MonoBehaviour
+{
+    public int key_number;
+    public AudioClip[] clip;
+    
+    void OnTriggerEnter(Collider other)
+    {
+        if (((Component)other).transform.root.gameObject.tag == "Player")
+        {
+            audio.TelsaVioShot(clip[key_number % 8]);
+        }
+    }
+}
