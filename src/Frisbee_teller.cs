@@ -48,7 +48,7 @@ public class Frisbee_teller : MonoBehaviour
 	{
 		if(other.tag == "Player")
 		{
-			if(_RideFrisbee.equipments_State == Equipments_State.CanStart)
+			if(_RideFrisbee.equipments_State == Equipments_State.Idle)
 			{	
 				_RideFrisbee.OnTriggerEnter_Teller();
 			}
@@ -75,7 +75,7 @@ public class Frisbee_teller : MonoBehaviour
 	{
 		if(enter_flag && enter_player)
 		{
-			if(_RideFrisbee.equipments_State == Equipments_State.CanStart)
+			if(_RideFrisbee.equipments_State == Equipments_State.Idle)
 			{
 				label.text = "Wait Time: "+_RideFrisbee.show_time;
 			}

@@ -415,4 +415,10 @@ public class GameButton : MonoBehaviour
 		}
 	}
 	
+	void Move_Scene(string scene)
+	{
+		if(PhotonNetwork.connected) PhotonNetwork.Disconnect();
+		Application.LoadLevel(scene);
+	}
+	
 }

@@ -25,7 +25,7 @@ public class Items_Pet_Selected : MonoBehaviour {
 		_Item_Shop = GameObject.Find("Item_Shop").GetComponent<Item_Shop>();
 
 		// 预设密匙.
-		EncryptedPlayerPrefs.keys = new string[] {"KEY_PLACEHOLDER_01", "KEY_PLACEHOLDER_02", "KEY_PLACEHOLDER_03", "KEY_PLACEHOLDER_04", "KEY_PLACEHOLDER_05","KEY_PLACEHOLDER_06", "KEY_PLACEHOLDER_07", "KEY_PLACEHOLDER_08", "KEY_PLACEHOLDER_09", "KEY_PLACEHOLDER_10","KEY_PLACEHOLDER_11" };
+		EncryptedPlayerPrefs.keys = new string[] {"KEY_PLACEHOLDER_1", "KEY_PLACEHOLDER_2", "KEY_PLACEHOLDER_3", "KEY_PLACEHOLDER_4", "KEY_PLACEHOLDER_5","KEY_PLACEHOLDER_6", "KEY_PLACEHOLDER_7", "KEY_PLACEHOLDER_8", "KEY_PLACEHOLDER_9", "KEY_PLACEHOLDER_10","KEY_PLACEHOLDER_11" };
 
 		item_Player = GameObject.FindWithTag("Item_Player");
 		label_point = GetComponentInChildren<UILabel>();

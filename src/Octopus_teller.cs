@@ -58,7 +58,7 @@ public class Octopus_teller : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            if (_RideOctopus.equipments_State == Equipments_State.Empty)
+            if (_RideOctopus.equipments_State == Equipments_State.Idle)
             {
                 _RideOctopus.OnTriggerEnter_Teller();
             }
@@ -94,7 +94,7 @@ public class Octopus_teller : MonoBehaviour
     void Update () 
 	{
 		if(enter_flag && enter_player){
-			if(_RideOctopus.equipments_State == Equipments_State.Empty){
+			if(_RideOctopus.equipments_State == Equipments_State.Idle){
 				label.text = "Wait Time: " + _RideOctopus.show_time;
 			}else if(_RideOctopus.equipments_State == Equipments_State.Playing){
 				label.text = null;

@@ -9,7 +9,7 @@ public class Piano : MonoBehaviour
     {
         if (((Component)other).transform.root.gameObject.tag == "Player")
         {
-            audio.TelsaVioShot(clip[key_number % 8]);
+            audio.PlayOneShot(clip[key_number % 8]);
         }
     }
 }

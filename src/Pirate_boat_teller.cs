@@ -53,7 +53,7 @@ public class Pirate_boat_teller : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            if (_RideSchiffschaukel.equipments_State == Equipments_State.Ready)
+            if (_RideSchiffschaukel.equipments_State == Equipments_State.Idle)
             {
                 _RideSchiffschaukel.OnTriggerEnter_Teller();
             }
@@ -83,7 +83,7 @@ public class Pirate_boat_teller : MonoBehaviour
     {
 		if(enter_flag && enter_player)
 		{
-			if(_RideSchiffschaukel.equipments_State == Equipments_State.Ready)
+			if(_RideSchiffschaukel.equipments_State == Equipments_State.Idle)
 			{
 				label.text = "Wait Time: " + _RideSchiffschaukel.show_time;
 			}

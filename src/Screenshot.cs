@@ -6,6 +6,7 @@ public class Screenshot : MonoBehaviour
 {
 	public void Start_ScreenShot()
 	{
+		StartCoroutine(ScreenshotEncode());
 	}
 
     IEnumerator ScreenshotEncode()

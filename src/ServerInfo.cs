@@ -9,17 +9,17 @@ public class ServerInfo : MonoBehaviour
     void Start()
     {
         EncryptedPlayerPrefs.keys = new string[11];
-        EncryptedPlayerPrefs.keys[0] = "ENCRYPTION_KEY_1";
-        EncryptedPlayerPrefs.keys[1] = "ENCRYPTION_KEY_2";
-        EncryptedPlayerPrefs.keys[2] = "ENCRYPTION_KEY_3";
-        EncryptedPlayerPrefs.keys[3] = "ENCRYPTION_KEY_4";
-        EncryptedPlayerPrefs.keys[4] = "ENCRYPTION_KEY_5";
-        EncryptedPlayerPrefs.keys[0 + 5] = "ENCRYPTION_KEY_6";
-        EncryptedPlayerPrefs.keys[1 + 5] = "ENCRYPTION_KEY_7";
-        EncryptedPlayerPrefs.keys[2 + 5] = "ENCRYPTION_KEY_8";
-        EncryptedPlayerPrefs.keys[3 + 5] = "ENCRYPTION_KEY_9";
-        EncryptedPlayerPrefs.keys[4 + 5] = "ENCRYPTION_KEY_10";
-        EncryptedPlayerPrefs.keys[0 + 10] = "ENCRYPTION_KEY_11";
+        EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_1";
+        EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_2";
+        EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_3";
+        EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_4";
+        EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_5";
+        EncryptedPlayerPrefs.keys[0 + 5] = "KEY_PLACEHOLDER_6";
+        EncryptedPlayerPrefs.keys[1 + 5] = "KEY_PLACEHOLDER_7";
+        EncryptedPlayerPrefs.keys[2 + 5] = "KEY_PLACEHOLDER_8";
+        EncryptedPlayerPrefs.keys[3 + 5] = "KEY_PLACEHOLDER_9";
+        EncryptedPlayerPrefs.keys[4 + 5] = "KEY_PLACEHOLDER_10";
+        EncryptedPlayerPrefs.keys[0 + 10] = "KEY_PLACEHOLDER_11";
 
         StartCoroutine("StartLoadXML");
     }

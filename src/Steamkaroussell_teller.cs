@@ -54,7 +54,7 @@ public class Steamkaroussell_teller : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            if (_RideDampfkarussell.equipments_State == Equipments_State.Ready)
+            if (_RideDampfkarussell.equipments_State == Equipments_State.Idle)
             {
                 _RideDampfkarussell.OnTriggerEnter_Teller();
             }
@@ -84,7 +84,7 @@ public class Steamkaroussell_teller : MonoBehaviour
     {
 		if(enter_flag && enter_player)
 		{
-			if(_RideDampfkarussell.equipments_State == Equipments_State.Ready)
+			if(_RideDampfkarussell.equipments_State == Equipments_State.Idle)
 			{
 				label.text = "Wait Time: " + _RideDampfkarussell.show_time;
 			}

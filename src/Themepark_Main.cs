@@ -124,6 +124,11 @@ using System;
 				Application.OpenURL("https://www.facebook.com/themepark.fanpage");
 	}
 
+	void Move_Scene(string scene)
+	{
+		Application.LoadLevel(scene);
+	}
+
 	public void Button_Option()
 	{
 

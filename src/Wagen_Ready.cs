@@ -6,17 +6,17 @@ public class Wagen_Ready : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		EncryptedPlayerPrefs.keys = new string[11];
-		EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_0";
-		EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_1";
-		EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_2";
-		EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_3";
-		EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_4";
-		EncryptedPlayerPrefs.keys[5] = "KEY_PLACEHOLDER_5";
-		EncryptedPlayerPrefs.keys[6] = "KEY_PLACEHOLDER_6";
-		EncryptedPlayerPrefs.keys[7] = "KEY_PLACEHOLDER_7";
-		EncryptedPlayerPrefs.keys[8] = "KEY_PLACEHOLDER_8";
-		EncryptedPlayerPrefs.keys[9] = "KEY_PLACEHOLDER_9";
-		EncryptedPlayerPrefs.keys[10] = "KEY_PLACEHOLDER_10";
+		EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_1";
+		EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_2";
+		EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_3";
+		EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_4";
+		EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_5";
+		EncryptedPlayerPrefs.keys[5] = "KEY_PLACEHOLDER_6";
+		EncryptedPlayerPrefs.keys[6] = "KEY_PLACEHOLDER_7";
+		EncryptedPlayerPrefs.keys[7] = "KEY_PLACEHOLDER_8";
+		EncryptedPlayerPrefs.keys[8] = "KEY_PLACEHOLDER_9";
+		EncryptedPlayerPrefs.keys[9] = "KEY_PLACEHOLDER_10";
+		EncryptedPlayerPrefs.keys[10] = "KEY_PLACEHOLDER_11";
 		_PhotonView = this.GetComponent<PhotonView>();
 		BoxCollider myCollide = transform.Find("wagen").GetComponent<BoxCollider>();
 		BoxCollider bodyCollide = GameObject.FindWithTag("Autoscooter").gameObject.transform.Find("plattform").GetComponent<BoxCollider>();

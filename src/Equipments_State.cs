@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum Equipments_State {
+	Idle,
+	Playing
+}

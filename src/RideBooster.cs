@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public class RideBooster : Ride_Cycle {}

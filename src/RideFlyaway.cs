@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public class RideFlyaway : Ride_Cycle {}

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty engine, with its saved data and files in a folder of its own.
+public abstract class EngineTest : IDisposable
+{
+	protected readonly string folder = Path.Combine(Path.GetTempPath(), "themepark-tests", Guid.NewGuid().ToString("N"));
+
+	protected EngineTest()
+	{
+		Host.DataFolder = folder;
+		Host.Reset();
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		if (Directory.Exists(folder)) Directory.Delete(folder, true);
+	}
+
+	protected static GameObject Make(string name, string tag = "Untagged", Transform parent = null)
+	{
+		var go = new GameObject(name) { tag = tag };
+		if (parent != null) go.transform.parent = parent;
+		return go;
+	}
+
+	protected static bool Logged(string text) { return Host.Log.Exists(l => l.Contains(text)); }
+}
