@@ -106,6 +106,7 @@ public abstract class HudScene : EngineTest
 		var go = Make("Item" + number, parent: ((GameObject)Resources.Load(list)).transform);
 		foreach (string n in new[] { "Label", "Sprite Point", "Button Buy", "Sprite Select No", "Sprite Select Yes" }) Make(n, parent: go.transform);
 		go.transform.Find("Label").gameObject.AddComponent<UILabel>();
+		go.transform.Find("Sprite Select Yes").gameObject.SetActive(false);
 		Component c = go.AddComponent(t);
 		t.GetField("item_number").SetValue(c, number);
 		t.GetField("point")?.SetValue(c, cost);
@@ -145,8 +146,8 @@ public class HudTests : HudScene
 		Assert.Equal(2, Enc("PLAYER_STAR"));
 		Open(0);
 		hud.SendMessage("Set_PlayerPoint", 50);
-		hud.SendMessage("Set_PlayerStar", 1);
 		Assert.Equal("200", shopPoint.text);
+		hud.SendMessage("Set_PlayerStar", 1);
 		Assert.Equal("3", shopStar.text);
 	}
 

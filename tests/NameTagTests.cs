@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class NameTagTests : ParkBase
+public class NameTagTests : ParkFeatureTest
 {
 	GameObject tagPrefab;
 

@@ -76,7 +76,7 @@ public class NetworkTests : EngineTest
 		Host.Steps(4);
 		Assert.Same(open, PhotonNetwork.room);
 		Assert.False(PhotonNetwork.isMasterClient);
-		Assert.False(GameObject.Find("Ride(Clone)"));
+		Assert.False(GameObject.Find("Ride(Clone)") || Logged("Error"));
 	}
 
 	[Fact]

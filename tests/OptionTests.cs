@@ -107,7 +107,7 @@ public class OptionTests : EngineTest
 	const string Geo = "<GeocodeResponse><status>OK</status><result>" +
 		"<address_component><short_name>Seoul</short_name><type>locality</type></address_component>" +
 		"<address_component><short_name>KR</short_name><type>country</type><type>political</type></address_component>" +
-		"</result></GeocodeResponse>";
+		"<address_component><short_name>04524</short_name><type>postal_code</type></address_component></result></GeocodeResponse>";
 
 	[Fact]
 	public void J07_a_location_fix_and_the_geocoding_answer_give_the_country()
@@ -127,6 +127,8 @@ public class OptionTests : EngineTest
 		Host.FailLocation();
 		Make("Device_LocationInfo").AddComponent<Device_LocationInfo>();
 		Host.Steps(30);
+		Thread.Sleep(300);
+		Host.Steps(5);
 		Assert.False(PlayerPrefs.HasKey("COUNTRY"));
 		Host.Reset();
 		Task served = Serve("maps.googleapis.com", Geo, 500);
@@ -134,7 +136,7 @@ public class OptionTests : EngineTest
 		Make("Device_LocationInfo").AddComponent<Device_LocationInfo>();
 		Until(() => served.IsCompleted);
 		Host.Steps(5);
-		Assert.False(PlayerPrefs.HasKey("COUNTRY"));
+		Assert.False(PlayerPrefs.HasKey("COUNTRY") || Logged("Exception"));
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Park scenes for J43-J60: a room joined as its master, players, speakers, network prefabs and the HUD.
-public abstract class ParkBase : EngineTest
+public abstract class ParkFeatureTest : EngineTest
 {
 	static int views;
 
@@ -83,7 +83,7 @@ public abstract class ParkBase : EngineTest
 	}
 }
 
-public class ParkTests : ParkBase
+public class ParkTests : ParkFeatureTest
 {
 	// A player with Auto_Check_Point and its HUD point text, under a HUDRoot.
 	static Collider Earner(bool mine)
@@ -102,7 +102,7 @@ public class ParkTests : ParkBase
 	{
 		var hud = Hud();
 		Join();
-		EncryptedPlayerPrefs.SetInt("AUTO_POINT", 200);
+		EncryptedPlayerPrefs.SetInt("AUTO_POINT", 200); // as ServerInfo saves it, under the keys GameButton set
 		Earner(true);
 		Host.Step(0.5f);
 		Host.Step(0.4f);
@@ -179,7 +179,7 @@ public class ParkTests : ParkBase
 		Assert.True(chest.animation.IsPlaying("Open"));
 		Assert.Equal(1, Count("BlueFireworkEffect(Clone)"));
 		Assert.False(copy.animation.isPlaying);
-		Sync(chest, copy);
+		Sync(chest.transform, copy.transform);
 		Assert.True(copy.animation.IsPlaying("Open"));
 	}
 

@@ -216,6 +216,7 @@ public class ShopTests : HudScene
 		Assert.True(Yes(pet));
 		Assert.False(Yes(star));
 		Assert.Equal(1, PlayerPrefs.GetInt("ITEMS_PET_SELECTED"));
+		Assert.Equal("Pet0", boy.got.Last());
 	}
 
 	[Fact]

@@ -25,7 +25,7 @@ public class TitleTests : EngineTest
 			main = camera.AddComponent<Themepark_Main>();
 			main._toggle = new[] { boy, girl };
 			main.input_ID = input;
-			main.sprite_Title = new[] { Make("Title_Korean"), Make("Title_English") };
+			main.sprite_Title = new[] { Make("Title_English"), Make("Title_Korean") };
 			Make("PopupRoot").AddComponent<PopupRoot>();
 		};
 		Application.LoadLevel("ThemeparkOnline_Main");

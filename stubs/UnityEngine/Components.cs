@@ -120,7 +120,6 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
 			foreach (AnimationState o in states) if (o != s) o.enabled = false;
-			if (!s.enabled) s.time = 0;
 			s.enabled = true;
 			s.weight = 1f;
 			return true;
