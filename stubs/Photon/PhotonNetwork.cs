@@ -228,18 +228,6 @@ public static class PhotonNetwork
 		return r;
 	}
 
-	public static PhotonPlayer Host_PlayerJoins(string name)
-	{
-		Room r = room;
-		PhotonPlayer p = new PhotonPlayer(++r.lastActor, name);
-		Later(() =>
-		{
-			r.players.Add(p);
-			Send("OnPhotonPlayerConnected", p);
-		});
-		return p;
-	}
-
 	public static void Host_PlayerLeaves(PhotonPlayer p)
 	{
 		Later(() =>

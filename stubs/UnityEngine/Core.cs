@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)Host.clock.Elapsed.TotalSeconds; } }
 		public static int frameCount { get; internal set; }
-		public static float timeScale = 1f;
 	}
 
 	public static class Random
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static float value { get { return (float)rng.NextDouble(); } }
-		public static int seed { set { rng = new System.Random(value); } }
 	}
 
 	public static class Debug
@@ -71,14 +69,10 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { float v; return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
 		public static void DeleteAll() { Prefs.Clear(); Save(); }
 		public static void Save()
 		{
@@ -105,7 +99,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Host.DataFolder; } }
 		public static string dataPath { get { return Path.Combine(Host.DataFolder, "Data"); } }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static void LoadLevel(string name) { Host.pendingLevel = name; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { Host.Quit(); }
@@ -165,7 +158,6 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
 		public static void IgnoreLayerCollision(int a, int b, bool ignore) { Set((a, b), ignore); Set((b, a), ignore); }
 		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains((a, b)); }
-		public static bool GetIgnoreCollision(Collider a, Collider b) { return ignored.Contains((a, b)); }
 		static void Set((object, object) pair, bool ignore) { if (ignore) ignored.Add(pair); else ignored.Remove(pair); }
 	}
 
@@ -177,7 +169,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 }

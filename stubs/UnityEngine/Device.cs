@@ -34,7 +34,6 @@ namespace UnityEngine
 	{
 		internal LocationInfo? fix;
 		internal bool fails;
-		public bool isEnabledByUser { get { return !fails; } }
 		public LocationServiceStatus status { get; private set; }
 		public LocationInfo lastData { get { return fix ?? default(LocationInfo); } }
 		public void Start()
@@ -81,7 +80,6 @@ namespace UnityEngine
 		}
 		public byte[] bytes { get { return load.IsCompleted && !load.IsFaulted ? load.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public void Dispose() { }
 	}
 }

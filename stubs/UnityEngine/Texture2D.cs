@@ -24,8 +24,6 @@ namespace UnityEngine
 			pixels = new Color[width * height];
 		}
 
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
 		// Nothing renders here, so the screen is the black of a cleared frame buffer.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{

@@ -39,7 +39,6 @@ public static class Unibiller
 		var items = new List<PurchasableItem>();
 		foreach (JsonElement e in JsonDocument.Parse(inventory.text).RootElement.GetProperty("items").EnumerateArray())
 			items.Add(new PurchasableItem(e.GetProperty("id").GetString(), e.GetProperty("name").GetString()));
-		if (runtimeProducts != null) items.AddRange(runtimeProducts);
 		AllPurchasableItems = items.ToArray();
 		Initialised = true;
 		onBillerReady?.Invoke(UnibillState.SUCCESS);
