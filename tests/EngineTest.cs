@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -30,4 +32,18 @@ public abstract class EngineTest : IDisposable
 	}
 
 	protected static bool Logged(string text) { return Host.Log.Exists(l => l.Contains(text)); }
+
+	// What the server carries from the owner's view to a copy's.
+	protected static void Sync(Component from, Component to)
+	{
+		var s = new PhotonStream(true, null);
+		PhotonNetwork.Host_Serialize(from.GetComponent<PhotonView>(), s);
+		PhotonNetwork.Host_Serialize(to.GetComponent<PhotonView>(), new PhotonStream(false, s.ToArray()));
+	}
+
+	// The banner an Admob script shows, as the device's screen would tell.
+	protected static BannerView Banner(Admob ad)
+	{
+		return (BannerView)typeof(Admob).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ad);
+	}
 }

@@ -126,8 +126,7 @@ public abstract class HudScene : EngineTest
 	protected static bool Listed(string path) { return GameObject.Find("ItemShop_Items/" + path) != null; }
 	protected static BannerView Banner()
 	{
-		var ad = GameObject.FindWithTag("AdMob").GetComponent<Admob>();
-		return (BannerView)typeof(Admob).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ad);
+		return Banner(GameObject.FindWithTag("AdMob").GetComponent<Admob>());
 	}
 }
 

@@ -90,7 +90,7 @@ public class NetworkTests : EngineTest
 		button.Button_ItemShop_Exit();
 		Host.Step();
 		Assert.Same(PopupRoot.go.transform, Notice().transform.parent);
-		Assert.True(TitleTests.Banner(ad).IsDestroyed);
+		Assert.True(Banner(ad).IsDestroyed);
 		button.Button_ItemShop_Exit();
 		Host.Step();
 		Assert.Single(GameObject.FindGameObjectsWithTag("Notice_Network"));
@@ -157,7 +157,7 @@ public class NetworkTests : EngineTest
 		button.Button_Map();
 		Host.Step();
 		GameObject.FindWithTag("Popup").SendMessage("Button_Home");
-		Assert.True(TitleTests.Banner(ad).IsDestroyed);
+		Assert.True(Banner(ad).IsDestroyed);
 		Host.Step();
 		Assert.Equal("ThemeparkOnline_Default", Application.loadedLevelName);
 	}

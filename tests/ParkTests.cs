@@ -52,13 +52,6 @@ public abstract class ParkFeatureTest : EngineTest
 
 	protected static int Count(string name) { return (Object.FindObjectsOfType(typeof(GameObject)) as GameObject[]).Count(g => g.name == name); }
 
-	// The owner's view writes, the copy's view reads what was sent.
-	protected static void Sync(Component from, Component to)
-	{
-		var s = new PhotonStream(true, null);
-		PhotonNetwork.Host_Serialize(from.GetComponent<PhotonView>(), s);
-		PhotonNetwork.Host_Serialize(to.GetComponent<PhotonView>(), new PhotonStream(false, s.ToArray()));
-	}
 
 	protected static GameButton Hud()
 	{

@@ -49,13 +49,6 @@ public abstract class RideScene : EngineTest
 	protected static void Until(Func<bool> done) { for (int i = 0; i < 999 && !done(); i++) Host.Step(1f); Assert.True(done()); }
 	protected static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception") || l.StartsWith("Error")); }
 
-	// What the server carries from the owner's view to a copy's.
-	protected static void Sync(GameObject from, GameObject to)
-	{
-		var s = new PhotonStream(true, null);
-		PhotonNetwork.Host_Serialize(from.GetComponent<PhotonView>(), s);
-		PhotonNetwork.Host_Serialize(to.GetComponent<PhotonView>(), new PhotonStream(false, s.ToArray()));
-	}
 }
 
 public class RideTests : RideScene
@@ -178,13 +171,13 @@ public class RideTests : RideScene
 			Host.Steps(5, 1f);
 			Assert.Equal(25, ca.show_time);
 			Assert.Equal(0, cb.show_time);
-			Sync(a, b);
+			Sync(a.transform, b.transform);
 			Assert.Equal(25, cb.show_time);
 			Until(() => ca.equipments_State == Equipments_State.Playing);
 			Host.Steps(2, 1f);
 			Assert.False(col != null && col.isTrigger);
 			Assert.False(pa != null && AtRest(pa));
-			Sync(a, b);
+			Sync(a.transform, b.transform);
 			Host.Steps(2, 1f);
 			Assert.Equal(Equipments_State.Playing, cb.equipments_State);
 			Assert.False(pb != null && AtRest(pb));
@@ -193,7 +186,7 @@ public class RideTests : RideScene
 			Assert.True(pa == null || AtRest(pa));
 			Assert.True(col?.isTrigger ?? true);
 			Assert.Equal(0, rb.outs);
-			Sync(a, b);
+			Sync(a.transform, b.transform);
 			Host.Step(1f);
 			Assert.Equal(1, rb.outs);
 			NoErrors();
@@ -242,7 +235,7 @@ public class RideTests : RideScene
 			Assert.True(last.GetComponent<Animation>().IsPlaying(w.Clip));
 			Assert.Equal(Equipments_State.Playing, ca.equipments_State[w.Count - 1]);
 			a.transform.Find(w.Car + "1/" + w.Boot).position = new Vector3(1, 2, 3);
-			Sync(a, b);
+			Sync(a.transform, b.transform);
 			Assert.Equal(new Vector3(1, 2, 3), b.transform.Find(w.Car + "1/" + w.Boot).position);
 			Assert.Equal((Equipments_State[])ca.equipments_State, (Equipments_State[])cb.equipments_State);
 			NoErrors();

@@ -1,5 +1,3 @@
-using System.Reflection;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -162,8 +160,4 @@ public class TitleTests : EngineTest
 		Assert.Equal("ThemeparkOnline_WesternLand", Application.loadedLevelName);
 	}
 
-	internal static BannerView Banner(Admob ad)
-	{
-		return (BannerView)typeof(Admob).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ad);
-	}
 }
