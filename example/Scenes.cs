@@ -99,7 +99,7 @@ static class Scenes
 			shop.buttons[i] = Obj("Button_" + tabs[i], hud.ItemShop).transform;
 			shop.buttons[i].localPosition = new Vector3(i * 120, 300, 0);
 		}
-		shop.item_Players = new GameObject[] { Obj("Item_Player_Boy", hud.ItemShop, "Item_Player"), Obj("Item_Player_Girl", hud.ItemShop, "Item_Player") };
+		shop.item_Players = new GameObject[] { Character(Obj("Item_Player_Boy", hud.ItemShop, "Item_Player")), Character(Obj("Item_Player_Girl", hud.ItemShop, "Item_Player")) };
 		hud.ItemShop.SetActive(false);
 		hud.ItemShop_Items = Obj("ItemShop_Items", ui);
 		Obj("ItemsRoot_Point", hud.ItemShop_Items).AddComponent<ItemsRoot_Point>();
@@ -115,12 +115,51 @@ static class Scenes
 		Obj("HUDRoot", ui).AddComponent<HUDRoot>();
 		Label("Label_Time", ui, "Label_Time").gameObject.AddComponent<Countdown>();
 		Label("Label Ride Name And Fee", ui, "Label Ride Name And Fee").gameObject.AddComponent<Ride_Name_And_Fee>();
+		// The sounds are blank placeholder clips: the park's music on Sound_BG's source, the rides' tracks 0-7, the effects 0-2.
 		GameObject sound = Obj("Sound");
-		Obj("Sound_BG", sound, "Sound_BG").AddComponent<AudioSource>();
-		Obj("Sound_Effect", sound, "Sound_Effect").AddComponent<AudioSource>();
+		GameObject music = Obj("Sound_BG", sound, "Sound_BG");
+		music.AddComponent<AudioSource>().clip = Clip("Park");
+		music.AddComponent<BGSound>().clip = Clips("Track", 8);
+		GameObject effect = Obj("Sound_Effect", sound, "Sound_Effect");
+		effect.AddComponent<AudioSource>();
+		effect.AddComponent<EffectSound>().clip = Clips("Effect", 3);
 		Obj("AdMob", null, "AdMob").AddComponent<Admob>();
 		Obj("Network").AddComponent<Network>();
 		Obj("Spawn_Player").AddComponent<Spawn_Player>().transform.position = new Vector3(0, 1, 0);
+	}
+
+	static AudioClip Clip(string name) { return AudioClip.Create(name, 88200, 1, 44100, false); }
+
+	static AudioClip[] Clips(string name, int count)
+	{
+		AudioClip[] clips = new AudioClip[count];
+		for (int i = 0; i < count; i++) clips[i] = Clip(name + i);
+		return clips;
+	}
+
+	// A character's items as its prefab holds them, blank placeholders hidden until chosen; accessories by number in their places.
+	static GameObject Character(GameObject character)
+	{
+		Player_Character c = character.AddComponent<Player_Character>();
+		c.items_Hairs = Items(character, "Hair", 0, 1, 2);
+		c.items_Cloth = Items(character, "Cloth", 0, 1, 2);
+		c.items_Hand = Items(character, "Accessory", 0);
+		c.items_Head = Items(character, "Accessory", 5);
+		c.items_Wings = Items(character, "Accessory", 21);
+		c.items_Pet = Items(character, "Pet", 0, 1, 2);
+		c.items_Car = Items(character, "Car", 0, 1, 2);
+		return character;
+	}
+
+	static GameObject[] Items(GameObject character, string kind, params int[] numbers)
+	{
+		GameObject[] items = new GameObject[numbers[numbers.Length - 1] + 1];
+		foreach (int n in numbers)
+		{
+			items[n] = Obj(kind + n, character);
+			items[n].SetActive(false);
+		}
+		return items;
 	}
 
 	// Prefabs: assets outside the scene that Resources.Load returns; children are parented before their scripts are added.
@@ -151,8 +190,10 @@ static class Scenes
 			player.tag = "Player";
 			player.AddComponent<PhotonView>();
 			player.AddComponent<Network_Remote>();
+			player.AddComponent<Rigidbody>();
 			Obj("Camera_Target", player);
 			Obj("Pivot", player).AddComponent<ChatParticipant>().prefab = nameTag;
+			Character(player);
 		}
 
 		// The shop's lists: point packs and passes from the purchase inventory; the other lists' items and prices are not known, so they come empty.

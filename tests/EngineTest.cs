@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -30,6 +31,20 @@ public abstract class EngineTest : IDisposable
 		if (parent != null) go.transform.parent = parent;
 		return go;
 	}
+
+	// The park's Sound object as the scene holds it: Sound_BG and Sound_Effect with their scripts and clips (BG0-7, FX0-7).
+	protected static void Sound()
+	{
+		var sound = Make("Sound");
+		var bg = Make("Sound_BG", "Sound_BG", sound.transform);
+		bg.AddComponent<AudioSource>();
+		bg.AddComponent<BGSound>().clip = Clips("BG");
+		var fx = Make("Sound_Effect", "Sound_Effect", sound.transform);
+		fx.AddComponent<AudioSource>();
+		fx.AddComponent<EffectSound>().clip = Clips("FX");
+	}
+
+	static AudioClip[] Clips(string name) { return Enumerable.Range(0, 8).Select(i => AudioClip.Create(name + i, 200, 1, 100, false)).ToArray(); }
 
 	protected static bool Logged(string text) { return Host.Log.Exists(l => l.Contains(text)); }
 

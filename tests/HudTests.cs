@@ -1,22 +1,9 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
-
-// Plays the scripts of the character models and sound objects (assets): records the messages they get.
-public class HudProbe : MonoBehaviour
-{
-	public System.Collections.Generic.List<string> got = new System.Collections.Generic.List<string>();
-	void SetActive_Items_Hairs(int i) { got.Add("Hair" + i); }
-	void SetActive_Items_Cloth(int i) { got.Add("Cloth" + i); }
-	void SetActive_Items_Accessory(int i) { got.Add("Accessory" + i); }
-	void SetActive_Items_Pet(int i) { got.Add("Pet" + i); }
-	void SetActive_Items_Car(int i) { got.Add("Car" + i); }
-	void Set_Effect_Flag() { got.Add("Effect"); }
-	void Play() { got.Add("Play"); }
-	void Stop() { got.Add("Stop"); }
-}
 
 // A park scene's HUD as GameButton needs it, with the item shop, its roots and its item lists.
 public abstract class HudScene : EngineTest
@@ -25,7 +12,7 @@ public abstract class HudScene : EngineTest
 	protected GameObject shop, items, buttons, transforming, cameraButton;
 	protected UILabel shopPoint, shopStar;
 	protected Item_Shop itemShop;
-	protected HudProbe player, boy, girl;
+	protected Player_Character player, boy, girl;
 	protected SimpleRpgCamera rpg;
 	protected MobileSimpleRpgCamera mobileRpg;
 
@@ -44,8 +31,8 @@ public abstract class HudScene : EngineTest
 		shopStar = Make("Label", parent: Make("Sprite Star", parent: shop.transform).transform).AddComponent<UILabel>();
 		var tabs = new Transform[7];
 		for (int i = 0; i < 7; i++) (tabs[i] = Make("Tab" + i, parent: shop.transform).transform).localPosition = new Vector3(i * 100, 0, 0);
-		boy = Make("Boy", "Item_Player", shop.transform).AddComponent<HudProbe>();
-		girl = Make("Girl", "Item_Player", shop.transform).AddComponent<HudProbe>();
+		boy = Character("Boy", "Item_Player", shop.transform);
+		girl = Character("Girl", "Item_Player", shop.transform);
 		itemShop = shop.AddComponent<Item_Shop>();
 		itemShop.button_focus = Make("Focus", parent: shop.transform).transform;
 		itemShop.buttons = tabs;
@@ -78,7 +65,7 @@ public abstract class HudScene : EngineTest
 			Make("Network").AddComponent<Network>();
 			Make("Spawn_Player").AddComponent<Spawn_Player>();
 		}
-		else player = Make("Player", "Player").AddComponent<HudProbe>();
+		else player = Character("Player", "Player");
 		buttons = Make("Buttons");
 		transforming = Make("Button_Transforming");
 		cameraButton = Make("Button_Camera");
@@ -111,6 +98,33 @@ public abstract class HudScene : EngineTest
 		t.GetField("item_number").SetValue(c, number);
 		t.GetField("point")?.SetValue(c, cost);
 		return go;
+	}
+
+	// A character or shop preview as its prefab holds it: hidden placeholder items of each kind, accessories by number in their places.
+	static Player_Character Character(string name, string tag, Transform parent = null)
+	{
+		var c = Make(name, tag, parent).AddComponent<Player_Character>();
+		GameObject[] Items(string kind, params int[] numbers)
+		{
+			var items = new GameObject[numbers.Max() + 1];
+			foreach (int n in numbers) (items[n] = Make(kind + n, parent: c.transform)).SetActive(false);
+			return items;
+		}
+		int[] six = { 0, 1, 2, 3, 4, 5 };
+		c.items_Hairs = Items("Hair", six);
+		c.items_Cloth = Items("Cloth", six);
+		c.items_Pet = Items("Pet", six);
+		c.items_Car = Items("Car", six);
+		c.items_Hand = Items("Accessory", 3, 4);
+		c.items_Head = Items("Accessory", 7, 12);
+		c.items_Wings = Items("Accessory", 21);
+		return c;
+	}
+
+	// The items a character shows.
+	protected static string[] Shown(Component c)
+	{
+		return Enumerable.Range(0, c.transform.childCount).Select(c.transform.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
 	}
 
 	protected static T Got<T>(int n) where T : Component
@@ -377,23 +391,30 @@ public class HudTests : HudScene
 		PlayerPrefs.SetInt("EFFECT_ONOFF", 1);
 		Park();
 		OptionPrefab();
-		var fx = Make("Effect", parent: Make("Sound").transform).AddComponent<HudProbe>();
-		var bg = Make("BG", "Sound_BG").AddComponent<HudProbe>();
+		Sound();
+		GameObject bg = GameObject.FindWithTag("Sound_BG"), fx = GameObject.FindWithTag("Sound_Effect");
+		bg.audio.clip = AudioClip.Create("Park", 200, 1, 100, false);
 		hud.Button_Option();
 		Host.Step();
+		fx.SendMessage("Play", 2);
 		var po = GameObject.Find("PopupRoot/Popup_Option(Clone)").GetComponent<Popup_Option>();
 		Assert.True(po.toggle_Effect[1].value && po.toggle_Music[0].value);
 		Assert.False(po.toggle_Effect[0].value || po.toggle_Music[1].value);
 		po.Button_EffectON();
 		Assert.Equal(0, PlayerPrefs.GetInt("EFFECT_ONOFF"));
+		fx.SendMessage("Play", 2);
 		po.Button_MusicOFF();
 		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_ONOFF"));
+		Assert.False(bg.audio.isPlaying);
 		po.Button_MusicON();
+		Assert.True(bg.audio.isPlaying);
 		po.Button_EffectOFF();
 		Assert.Equal(1, PlayerPrefs.GetInt("EFFECT_ONOFF"));
 		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC_ONOFF"));
-		Assert.Equal(new[] { "Effect", "Effect" }, fx.got);
-		Assert.Equal(new[] { "Stop", "Play" }, bg.got);
+		fx.SendMessage("Set_Play", 1);
+		fx.SendMessage("Play", 2);
+		// The park's music at the start and again on Music ON, and the effect only while Effect is ON.
+		Assert.Equal(new[] { "Park", "FX2", "Park" }, Host.Played);
 	}
 
 	[Fact]

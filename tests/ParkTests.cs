@@ -9,11 +9,10 @@ public abstract class ParkFeatureTest : EngineTest
 {
 	static int views;
 
-	// What a player's controller or an animal's AI would hear.
+	// What an animal's AI would hear.
 	public class Heard : MonoBehaviour
 	{
 		public List<bool> got = new List<bool>();
-		void Jump_Weightless(bool b) { got.Add(b); }
 		void Set_Weak_Animal_AI(bool b) { got.Add(b); }
 	}
 
@@ -150,7 +149,7 @@ public class ParkTests : ParkFeatureTest
 	{
 		var hud = Hud();
 		Join();
-		Make("Sound", "Sound_Effect");
+		Sound();
 		Prefab("BlueFireworkEffect");
 		GameObject Chest()
 		{
@@ -171,6 +170,7 @@ public class ParkTests : ParkFeatureTest
 		Assert.Equal("500", hud.label_Player_Point.text);
 		Assert.True(chest.animation.IsPlaying("Open"));
 		Assert.Equal(1, Count("BlueFireworkEffect(Clone)"));
+		Assert.Equal(new[] { "FX2" }, Host.Played);
 		Assert.False(copy.animation.isPlaying);
 		Sync(chest.transform, copy.transform);
 		Assert.True(copy.animation.IsPlaying("Open"));
@@ -323,15 +323,15 @@ public class ParkTests : ParkFeatureTest
 		Assert.True(z.collider.isTrigger);
 		var other = Player(false, "Other");
 		var me = Player(true);
-		var heard = me.gameObject.AddComponent<Heard>();
-		var heardOther = other.gameObject.AddComponent<Heard>();
+		foreach (Collider p in new[] { me, other }) { p.gameObject.AddComponent<Rigidbody>(); p.gameObject.AddComponent<Player_Character>(); }
 		foreach (string m in new[] { "OnTriggerEnter", "OnTriggerStay" }) { z.SendMessage(m, other); z.SendMessage(m, me); }
 		Assert.Equal(new[] { "Space" }, Host.Played);
 		Assert.True(sound.isPlaying);
+		Assert.False(me.rigidbody.useGravity);
+		Assert.True(other.rigidbody.useGravity);
 		z.SendMessage("OnTriggerExit", other);
 		z.SendMessage("OnTriggerExit", me);
-		Assert.Equal(new[] { true, false }, heard.got);
-		Assert.Empty(heardOther.got);
+		Assert.True(me.rigidbody.useGravity);
 		Assert.False(sound.isPlaying);
 	}
 

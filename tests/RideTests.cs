@@ -6,11 +6,8 @@ using Xunit;
 // A park as the ride tests need it: HUD labels, speakers, the camera's GameButton, a room joined.
 public abstract class RideScene : EngineTest
 {
-	public class Rider : MonoBehaviour { public Transform outAt; public int outs; void GetOut_NoRide(Transform t) { outAt = t; } void GetOut() { outs++; transform.parent = null; } }
-	public class Speaker : MonoBehaviour { public System.Collections.Generic.List<int> plays = new(); void Set_Play(int n) { plays.Add(n); } }
 	protected GameButton gb;
 	protected UILabel time, fee;
-	protected Speaker bg, fx;
 
 	protected void Park(bool master = true)
 	{
@@ -26,8 +23,7 @@ public abstract class RideScene : EngineTest
 		time.gameObject.AddComponent<Countdown>();
 		fee = Make("Fee", "Label Ride Name And Fee").AddComponent<UILabel>();
 		fee.gameObject.AddComponent<Ride_Name_And_Fee>();
-		bg = Make("Sound_BG", "Sound_BG").AddComponent<Speaker>();
-		fx = Make("Sound_Effect", "Sound_Effect").AddComponent<Speaker>();
+		Sound();
 		Make("PopupRoot").AddComponent<PopupRoot>();
 		PhotonNetwork.ConnectToMaster("", 0, "", "1");
 		Host.Step();
@@ -41,7 +37,7 @@ public abstract class RideScene : EngineTest
 		var p = Make("Player", "Player", parent);
 		p.AddComponent<CapsuleCollider>();
 		p.AddComponent<PhotonView>().ownerId = owner;
-		p.AddComponent<Rider>();
+		p.AddComponent<Player_Character>();
 		return p;
 	}
 
@@ -85,7 +81,7 @@ public class RideTests : RideScene
 		}
 		if (r.Col != null) ((Collider)go.transform.Find(paths[0]).gameObject.AddComponent(r.Col)).isTrigger = true;
 		go.AddComponent(r.Ride);
-		Make("Get_Out_Position", "Untagged", go.transform);
+		Make("Get_Out_Position", "Untagged", go.transform).transform.position = new Vector3(7, 0, 7);
 		return go;
 	}
 
@@ -109,7 +105,7 @@ public class RideTests : RideScene
 			var teller = Teller(ride, r.Teller);
 			var seat = Make("Seat", "Wagen", ride.transform).transform;
 			var me = Player(Me);
-			var rider = me.GetComponent<Rider>();
+			Transform exit = ride.transform.Find("Get_Out_Position");
 			Host.Step();
 			teller.SendMessage("OnTriggerEnter", me.collider);
 			Assert.Equal(r.Label + "Point", fee.text);
@@ -117,16 +113,16 @@ public class RideTests : RideScene
 			Host.Step(1f);
 			Assert.Equal("Wait Time: 29", time.text);
 			me.transform.parent = seat;
-			Until(() => rider.outs > 0);
+			Until(() => me.transform.parent == null);
 			Assert.Equal(Equipments_State.Idle, cycle.equipments_State);
-			Assert.Null(rider.outAt);
+			Assert.Equal(Vector3.zero, me.transform.position);
 			// Still in the booth: the stay starts the next wait, and a player not aboard is put out.
 			teller.SendMessage("OnTriggerStay", me.collider);
-			Until(() => rider.outAt != null);
-			Assert.Equal(ride.transform.Find("Get_Out_Position"), rider.outAt);
+			Until(() => me.transform.position == exit.position);
 			Assert.Equal("", time.text);
 			Assert.False(gb.player_enter_teller_flag);
-			Assert.Equal(new[] { r.Track }, bg.plays);
+			// The countdown beeps at 3 in each wait, and the ride's track plays once, while the player is aboard.
+			Assert.Equal(new[] { "FX1", "BG" + r.Track, "FX1" }, Host.Played);
 			NoErrors();
 		}
 	}
@@ -147,8 +143,8 @@ public class RideTests : RideScene
 		Assert.Equal("", time.text);
 		Assert.False(gb.player_enter_teller_flag);
 		Host.Steps(40, 1f);
-		Assert.Null(other.GetComponent<Rider>().outAt);
-		Assert.Empty(bg.plays);
+		Assert.Equal(Vector3.zero, other.transform.position);
+		Assert.Empty(Host.Played);
 	}
 
 	static bool AtRest(Transform t) { return t.localRotation == Quaternion.identity && t.localPosition == Vector3.zero; }
@@ -162,7 +158,7 @@ public class RideTests : RideScene
 			Park(false);
 			GameObject a = Ride(r, Me), b = Ride(r, 0);
 			dynamic ca = a.GetComponent(r.Ride), cb = b.GetComponent(r.Ride);
-			Rider ra = Player(9, a.transform).GetComponent<Rider>(), rb = Player(9, b.transform).GetComponent<Rider>();
+			Transform ra = Player(9, a.transform).transform, rb = Player(9, b.transform).transform;
 			Transform pa = r.Moves == null ? null : a.transform.Find(r.Moves), pb = r.Moves == null ? null : b.transform.Find(r.Moves);
 			Collider col = r.Col == null ? null : a.transform.Find(r.Parts.Split(' ')[0]).GetComponent<Collider>();
 			Host.Step();
@@ -181,14 +177,14 @@ public class RideTests : RideScene
 			Host.Steps(2, 1f);
 			Assert.Equal(Equipments_State.Playing, cb.equipments_State);
 			Assert.False(pb != null && AtRest(pb));
-			Until(() => ra.outs > 0);
+			Until(() => ra.parent == null);
 			Assert.Equal(Equipments_State.Idle, ca.equipments_State);
 			Assert.True(pa == null || AtRest(pa));
 			Assert.True(col?.isTrigger ?? true);
-			Assert.Equal(0, rb.outs);
+			Assert.Equal(b.transform, rb.parent);
 			Sync(a.transform, b.transform);
 			Host.Step(1f);
-			Assert.Equal(1, rb.outs);
+			Assert.Null(rb.parent);
 			NoErrors();
 		}
 	}
@@ -221,11 +217,11 @@ public class RideTests : RideScene
 			dynamic ca = a.GetComponent(w.Ride), cb = b.GetComponent(w.Ride);
 			Transform last = a.transform.Find(w.Car + w.Count), boot = last.Find(w.Boot);
 			var seat = boot.GetComponentInChildren<BoxCollider>();
-			var rider = Player(9, boot).GetComponent<Rider>();
+			var rider = Player(9, boot).transform;
 			Assert.Equal(w.Gap * (w.Count - 1), last.GetComponent<Animation>()[w.Clip].time);
 			Host.Step(1f);
 			Assert.Equal(!w.Locks, seat.enabled);
-			Until(() => rider.outs > 0);
+			Until(() => rider.parent == null);
 			Assert.Equal(Equipments_State.Idle, ca.equipments_State[w.Count - 1]);
 			Assert.Equal(Equipments_State.Playing, ca.equipments_State[0]);
 			Assert.True(seat.enabled);

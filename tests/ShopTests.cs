@@ -81,13 +81,14 @@ public class ShopTests : HudScene
 		Assert.False(BuyShown(hand));
 		Assert.False(Yes(hand));
 		Assert.True(Yes(hand2) && Yes(Got<Items_Accessory_Selected>(21)) && Yes(Got<Items_Accessory_Selected>(7)));
-		Assert.Equal(new[] { "Accessory3", "Accessory4", "Accessory21", "Accessory7" }, player.got);
+		Assert.Equal(new[] { "Accessory4", "Accessory7", "Accessory21" }, Shown(player));
 		hand.Button_Press();
 		Host.Step();
 		Assert.True(Yes(hand));
 		Assert.False(Yes(hand2));
 		Assert.Equal(4, PlayerPrefs.GetInt("ITEMS_HAND_SELECTED"));
-		Assert.Equal("Accessory3", boy.got.Last());
+		Assert.Equal(new[] { "Accessory3", "Accessory7", "Accessory21" }, Shown(player));
+		Assert.Equal(new[] { "Accessory3" }, Shown(boy));
 	}
 
 	[Fact]
@@ -119,7 +120,7 @@ public class ShopTests : HudScene
 		Host.Step();
 		Assert.True(Yes(car));
 		Assert.False(Yes(star));
-		Assert.Equal("Car1", boy.got.Last());
+		Assert.Equal(new[] { "Car1" }, Shown(boy));
 		hud.Button_ItemShop_Exit();
 		Assert.True(transforming.activeSelf);
 	}
@@ -147,13 +148,14 @@ public class ShopTests : HudScene
 		Assert.Equal(1, Enc("ITEMS_CLOTH_BUY_5_GIRL"));
 		Assert.Equal(0, Enc("ITEMS_CLOTH_BUY_5"));
 		Assert.Equal(6, PlayerPrefs.GetInt("ITEMS_CLOTH_SELECTED_GIRL"));
-		Assert.Equal(new[] { "Cloth2", "Cloth5" }, player.got);
+		Assert.Equal(new[] { "Cloth5" }, Shown(player));
 		a.Button_Press();
 		Host.Step();
 		Assert.True(Yes(a));
 		Assert.False(Yes(b));
 		Assert.Equal(3, PlayerPrefs.GetInt("ITEMS_CLOTH_SELECTED_GIRL"));
-		Assert.Equal("Cloth2", girl.got.Last());
+		Assert.Equal(new[] { "Cloth2" }, Shown(player));
+		Assert.Equal(new[] { "Cloth2" }, Shown(girl));
 	}
 
 	[Fact]
@@ -179,13 +181,14 @@ public class ShopTests : HudScene
 		Assert.Equal(5, PlayerPrefs.GetInt("ITEMS_HAIR_SELECTED"));
 		Assert.True(Yes(b));
 		Assert.False(Yes(a) || BuyShown(a));
-		Assert.Equal(new[] { "Hair3", "Hair4" }, player.got);
+		Assert.Equal(new[] { "Hair4" }, Shown(player));
 		a.Button_Press();
 		Host.Step();
 		Assert.True(Yes(a));
 		Assert.False(Yes(b));
 		Assert.Equal(4, PlayerPrefs.GetInt("ITEMS_HAIR_SELECTED"));
-		Assert.Equal("Hair3", boy.got.Last());
+		Assert.Equal(new[] { "Hair3" }, Shown(player));
+		Assert.Equal(new[] { "Hair3" }, Shown(boy));
 	}
 
 	[Fact]
@@ -210,13 +213,14 @@ public class ShopTests : HudScene
 		Assert.Equal("0", shopStar.text);
 		Assert.Equal(1, Enc("ITEMS_PET_BUY_2"));
 		Assert.Equal(3, PlayerPrefs.GetInt("ITEMS_PET_SELECTED"));
-		Assert.Equal(new[] { "Pet0", "Pet2" }, player.got);
+		Assert.Equal(new[] { "Pet2" }, Shown(player));
 		pet.Button_Press();
 		Host.Step();
 		Assert.True(Yes(pet));
 		Assert.False(Yes(star));
 		Assert.Equal(1, PlayerPrefs.GetInt("ITEMS_PET_SELECTED"));
-		Assert.Equal("Pet0", boy.got.Last());
+		Assert.Equal(new[] { "Pet0" }, Shown(player));
+		Assert.Equal(new[] { "Pet0" }, Shown(boy));
 	}
 
 	[Fact]

@@ -41,14 +41,14 @@ public class TellerTests : RideScene
 		Assert.Equal("", fee.text);
 		time.text = "Wait Time: 4";
 		Host.Step();
-		Assert.Empty(fx.plays);
+		Assert.Empty(Host.Played);
 		time.text = "Wait Time: 3";
-		Host.Step();
-		Assert.Equal(new[] { 1 }, fx.plays);
+		Host.Steps(10);
+		Assert.Equal(new[] { "FX1" }, Host.Played);
 		gb.SendMessage("Clear_Label_Time");
 		Host.Step();
 		Assert.Equal("", time.text);
-		Assert.Single(fx.plays);
+		Assert.Single(Host.Played);
 	}
 
 	[Fact]
@@ -64,7 +64,7 @@ public class TellerTests : RideScene
 		Assert.Equal("", fee.text);
 		time.text = "Wait Time: 30";
 		Host.Step();
-		Assert.Empty(fx.plays);
+		Assert.Empty(Host.Played);
 	}
 
 	[Fact]

@@ -26,6 +26,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		public bool useGravity = true;
 		// A force of one frame on a body of unit mass.
 		public void AddForce(Vector3 force) { velocity += force * (Time.deltaTime > 0 ? Time.deltaTime : 0.02f); }
 	}
