@@ -126,6 +126,7 @@ using System;
 
 	void Move_Scene(string scene)
 	{
+		if(PhotonNetwork.connected) PhotonNetwork.Disconnect();
 		Application.LoadLevel(scene);
 	}
 

@@ -160,4 +160,14 @@ public class TitleTests : EngineTest
 		Assert.Equal("ThemeparkOnline_WesternLand", Application.loadedLevelName);
 	}
 
+	[Fact]
+	public void J11_Move_Scene_leaves_the_connection_the_option_scene_left_open()
+	{
+		Title();
+		PhotonNetwork.ConnectToMaster("app-us.exitgamescloud.com", 5055, "", "WesternLand");
+		Host.Step();
+		main.SendMessage("Move_Scene", "ThemeparkOnline_WesternLand");
+		Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+	}
+
 }
