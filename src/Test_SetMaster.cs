@@ -22,7 +22,7 @@ public class Test_SetMaster : MonoBehaviour {
 	}
 	void OnGUI()
 	{
-		if(_PhotonView.isMine)
+		if(_PhotonView && _PhotonView.isMine)
 		{
 			if(GUI.Button(new Rect(100,100,100,100),"Set Master"))
 			{

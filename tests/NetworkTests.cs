@@ -223,6 +223,18 @@ public class NetworkTests : EngineTest
 	}
 
 	[Fact]
+	public void J15_Test_SetMaster_on_Android_draws_nothing_and_throws_nothing()
+	{
+		var mine = Make("Mine");
+		mine.AddComponent<PhotonView>();
+		mine.AddComponent<Test_SetMaster>();
+		Host.Step();
+		Assert.False(Host.Press("Set Master"));
+		Host.GuiPass();
+		Assert.False(Logged("Exception"));
+	}
+
+	[Fact]
 	public void J16_the_chosen_character_appears_on_joining_and_Create_Player_replaces_it_in_place()
 	{
 		PlayerPrefs.SetInt("PLAYER_TYPE", 1);
