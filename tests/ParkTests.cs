@@ -176,6 +176,23 @@ public class ParkTests : ParkFeatureTest
 		Assert.True(copy.animation.IsPlaying("Open"));
 	}
 
+	[Fact]
+	public void J44_of_two_chests_from_one_prefab_only_the_touched_one_opens()
+	{
+		Join();
+		Make("Sound", "Sound_Effect");
+		Prefab("BlueFireworkEffect");
+		var p = Prefab("Chest", "Chest");
+		p.AddComponent<Animation>().AddClip(new AnimationClip(), "Open");
+		p.AddComponent<Chest>();
+		var chest = Object.Instantiate(p) as GameObject;
+		var other = Object.Instantiate(p) as GameObject;
+		Host.Step();
+		chest.SendMessage("OnTriggerEnter", Player(true));
+		Assert.True(chest.animation.IsPlaying("Open"));
+		Assert.False(other.animation.isPlaying);
+	}
+
 	static Note NoteAt(int owner)
 	{
 		var n = Make("Note");

@@ -74,6 +74,7 @@ namespace UnityEngine
 		public float time, length;
 		public bool enabled;
 		public AnimationClip clip;
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
 	public class Animation : Behaviour

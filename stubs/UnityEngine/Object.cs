@@ -114,6 +114,7 @@ namespace UnityEngine
 		static object Remap(object v, Dictionary<Object, Object> map)
 		{
 			if (v is Object o) return map.TryGetValue(o, out Object n) ? n : o;
+			if (v is AnimationState s) return s.Copy();
 			if (v is Array a)
 			{
 				Array copy = (Array)a.Clone();
