@@ -119,7 +119,7 @@ static class Scenes
 		Obj("Sound_BG", sound, "Sound_BG").AddComponent<AudioSource>();
 		Obj("Sound_Effect", sound, "Sound_Effect").AddComponent<AudioSource>();
 		Obj("AdMob", null, "AdMob").AddComponent<Admob>();
-		Obj("Network").AddComponent<Network>();
+		Obj("Network").AddComponent<Network>().appVersion = Application.loadedLevelName.Replace("ThemeparkOnline_", "");
 		Obj("Spawn_Player").AddComponent<Spawn_Player>().transform.position = new Vector3(0, 1, 0);
 	}
 

@@ -218,4 +218,21 @@ public class OptionTests : EngineTest
 		Host.Step();
 		Assert.Equal("ThemeparkOnline_Main", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void J09_Option_counts_only_the_players_of_the_chosen_region_and_theme()
+	{
+		PlayerPrefs.SetInt("APPVERSION", 3);
+		PhotonNetwork.Host_AddRoom("a", 3, 20, address: "app-us.exitgamescloud.com", version: "racing_v");
+		PhotonNetwork.Host_AddRoom("b", 2, 20, address: "app-us.exitgamescloud.com", version: "western_v");
+		Option o = Options();
+		Host.Steps(3);
+		Assert.Equal("3", o.label_Player_Count.text);
+		o.Button_WesternLand();
+		Host.Steps(3);
+		Assert.Equal("2", o.label_Player_Count.text);
+		o.Button_EU();
+		Host.Steps(3);
+		Assert.Equal("0", o.label_Player_Count.text);
+	}
 }

@@ -9,6 +9,7 @@ public static class PhotonNetwork
 {
 	static readonly List<Room> rooms = new List<Room>();
 	static PhotonPlayer local;
+	static string address, version;
 	static int session, lastViewId;
 
 	static PhotonNetwork()
@@ -37,12 +38,15 @@ public static class PhotonNetwork
 	public static PhotonPlayer masterClient { get { return room == null ? null : room.master; } }
 	public static bool isMasterClient { get { return room != null && room.master == local; } }
 	public static bool isNonMasterClientInRoom { get { return room != null && !isMasterClient; } }
-	public static int countOfRooms { get { return connected ? rooms.Count : 0; } }
+	public static int countOfRooms { get { return connected ? rooms.Count(Ours) : 0; } }
 
 	public static RoomInfo[] GetRoomList()
 	{
-		return connected ? rooms.Where(r => r.visible).ToArray() : new RoomInfo[0];
+		return connected ? rooms.Where(r => r.visible && Ours(r)).ToArray() : new RoomInfo[0];
 	}
+
+	// The cloud keeps the rooms of each server address and game version apart; a room the host added without them is seen from all.
+	static bool Ours(RoomInfo r) { return (r.address == null || r.address == address) && (r.version == null || r.version == version); }
 
 	public static bool ConnectToMaster(string masterServerAddress, int port, string appID, string gameVersion)
 	{
@@ -53,6 +57,8 @@ public static class PhotonNetwork
 		}
 		connectionState = ConnectionState.Connecting;
 		connectionStateDetailed = PeerState.Connecting;
+		address = masterServerAddress;
+		version = gameVersion;
 		Later(() =>
 		{
 			if (Host_Unreachable)
@@ -76,7 +82,7 @@ public static class PhotonNetwork
 		connectionStateDetailed = PeerState.Joining;
 		Later(() =>
 		{
-			Room r = rooms.FirstOrDefault(x => x.open && x.visible && (x.maxPlayers == 0 || x.playerCount < x.maxPlayers));
+			Room r = rooms.FirstOrDefault(x => x.open && x.visible && Ours(x) && (x.maxPlayers == 0 || x.playerCount < x.maxPlayers));
 			if (r == null)
 			{
 				connectionStateDetailed = PeerState.JoinedLobby;
@@ -95,13 +101,13 @@ public static class PhotonNetwork
 		connectionStateDetailed = PeerState.Joining;
 		Later(() =>
 		{
-			if (rooms.Any(x => x.name == roomName))
+			if (rooms.Any(x => x.name == roomName && Ours(x)))
 			{
 				connectionStateDetailed = PeerState.JoinedLobby;
 				Send("OnPhotonCreateRoomFailed", null);
 				return;
 			}
-			Room r = new Room { name = roomName, maxPlayers = roomOptions == null ? 0 : roomOptions.maxPlayers };
+			Room r = new Room { name = roomName, maxPlayers = roomOptions == null ? 0 : roomOptions.maxPlayers, address = address, version = version };
 			rooms.Add(r);
 			Enter(r);
 			Send("OnCreatedRoom", null);
@@ -219,9 +225,9 @@ public static class PhotonNetwork
 	// The host's part (tests and the example only): the server's other players and rooms.
 	public static bool Host_Unreachable;
 
-	public static Room Host_AddRoom(string name, int playerCount, int maxPlayers, bool open = true, bool visible = true)
+	public static Room Host_AddRoom(string name, int playerCount, int maxPlayers, bool open = true, bool visible = true, string address = null, string version = null)
 	{
-		Room r = new Room { name = name, maxPlayers = maxPlayers, open = open, visible = visible };
+		Room r = new Room { name = name, maxPlayers = maxPlayers, open = open, visible = visible, address = address, version = version };
 		for (int i = 0; i < playerCount; i++) r.players.Add(new PhotonPlayer(++r.lastActor, ""));
 		r.master = r.players.FirstOrDefault();
 		rooms.Add(r);

@@ -44,6 +44,7 @@ public class RoomInfo
 	internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
 	internal PhotonPlayer master;
 	internal int lastActor;
+	internal string address, version;
 
 	public string name { get; internal set; }
 	public int playerCount { get { return players.Count; } }
