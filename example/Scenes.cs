@@ -124,7 +124,7 @@ static class Scenes
 		effect.AddComponent<AudioSource>();
 		effect.AddComponent<EffectSound>().clip = Clips("Effect", 3);
 		Obj("AdMob", null, "AdMob").AddComponent<Admob>();
-		Obj("Network").AddComponent<Network>();
+		Obj("Network").AddComponent<Network>().appVersion = Application.loadedLevelName.Replace("ThemeparkOnline_", "");
 		Obj("Spawn_Player").AddComponent<Spawn_Player>().transform.position = new Vector3(0, 1, 0);
 	}
 
