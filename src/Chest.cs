@@ -24,6 +24,7 @@ public class Chest : MonoBehaviour {
 			PhotonView _PhotonView = other.gameObject.GetComponent<PhotonView>();
 			if(_PhotonView.isMine)
 			{
+				Net_Player_Enter();
 				this._PhotonView.RPC("Net_Player_Enter", PhotonTargets.MasterClient);
 
 				GameObject.FindWithTag("Sound_Effect").SendMessage("Play", 2, SendMessageOptions.DontRequireReceiver);

@@ -336,6 +336,7 @@ public class GameButton : MonoBehaviour
 		button_camera_change.SetActive(flag);
 		if(!flag)
 		{
+			camera_change_flag = false;
 			Set_Change_Camera(false);
 		}
 	}

@@ -7,6 +7,11 @@ public class Network_Remote : MonoBehaviour {
 	private Vector3 correctPlayerPos = Vector3.zero; 
 	private Quaternion correctPlayerRot = Quaternion.identity;
 
+	void Awake () {
+		correctPlayerPos = transform.position;
+		correctPlayerRot = transform.rotation;
+	}
+
 	void Start () {
 
 		_PhotonView = GetComponent<PhotonView>();

@@ -55,6 +55,7 @@ public class RideDampfkarussell : MonoBehaviour {
 	private void Init_Dampfkarussell()
 	{
 		teller_rot = 0;
+		sin = 0;
 		teller.transform.localEulerAngles = new Vector3(0,teller_rot,0);
 		for (int i = 0; i < 8; i++) 
 		{
@@ -125,7 +126,7 @@ public class RideDampfkarussell : MonoBehaviour {
 		// about 6.28 seconds.
 		ypos = (Mathf.Sin(sin) * 1 + 1);
 		sin += Time.deltaTime * 1;
-		sin = sin%360;
+		sin = sin%(Mathf.PI*2);
 	
 		for (int i = 0; i < 8; i++) 
 		{

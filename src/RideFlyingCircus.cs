@@ -44,6 +44,9 @@ public class RideFlyingCircus:MonoBehaviour {
 	}
 
 	void Init_FlyingCircus(){
+		arm1_rot = 0;
+		arm2_rot = 0;
+		gondel_rot = 0;
 		arm1.transform.localEulerAngles = new Vector3(0,0,0);
 		arm2.transform.localEulerAngles = new Vector3(0,0,0);
 		gondel.transform.localEulerAngles = new Vector3(0,0,0);

@@ -36,6 +36,7 @@ public class RideFreefall:MonoBehaviour {
 
 	void Init_Freefall(){
 		gondel.transform.localPosition = new Vector3(0,0,0);
+		sin = 0f;
 	}
 
 	void GetOut_Player(){	//プレイヤー仕方画面設定する。
@@ -94,7 +95,7 @@ public class RideFreefall:MonoBehaviour {
 				// 28.1 about every 6.3 seconds.
 				ypos = Mathf.Sin(sin)*14.1f+14f;
 				check_time += Time.deltaTime*1f;
-				sin = (sin + Time.deltaTime*1f)%360;
+				sin = (sin + Time.deltaTime*1f)%(Mathf.PI*2);
 				// Requiring ypos >= 14 can keep the ride going up to one more swing past
 				// play_time.
 				if(check_time>=play_time && ypos>=14){

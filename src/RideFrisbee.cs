@@ -36,6 +36,8 @@ public class RideFrisbee:MonoBehaviour {
 	}
 	
 	void Init_Frisbee(){
+		arm_sin = 0;
+		gondel_rot = 0;
 		arm.transform.localEulerAngles = new Vector3(0,0,0);
 		gondel.transform.localEulerAngles = new Vector3(0,0,0);
 	}
@@ -99,7 +101,7 @@ public class RideFrisbee:MonoBehaviour {
 		// The arm swings between -90 and 90 degrees. Its phase grows 1 radian per second, so a
 		// full swing takes about 6.3 seconds.
 		arm_rot = Mathf.Sin(arm_sin)*90;
-		arm_sin = (arm_sin + Time.deltaTime*1) % 360f;
+		arm_sin = (arm_sin + Time.deltaTime*1) % (Mathf.PI*2);
 		arm.transform.localEulerAngles = new Vector3(0,0,arm_rot);
 		
 		// The gondola turns 80 degrees per second about its Y axis, one turn every 4.5 seconds. It

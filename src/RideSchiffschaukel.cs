@@ -32,6 +32,7 @@ public class RideSchiffschaukel:MonoBehaviour {
 	}
 	
 	void Init_Pirate_boat(){
+		gondelarm_sin = 0;
 		gondelarm.transform.localEulerAngles = new Vector3(0,0,0);
 	}
 	
@@ -90,7 +91,7 @@ public class RideSchiffschaukel:MonoBehaviour {
 		// The boat swings between -80 and 80 degrees. Its phase grows 1 radian per second, so a
 		// swing takes about 6.3 seconds. The angle is local to each client.
 		float gondelarm_rot = Mathf.Sin(gondelarm_sin)*80;
-		gondelarm_sin = (gondelarm_sin + Time.deltaTime*1) % 360f;
+		gondelarm_sin = (gondelarm_sin + Time.deltaTime*1) % (Mathf.PI*2);
 
 		gondelarm.transform.localEulerAngles = new Vector3(0,0,gondelarm_rot);
 		

@@ -33,7 +33,7 @@ public class Screenshot : MonoBehaviour
         string screenshotFilename = null;
         if(Application.platform == RuntimePlatform.OSXEditor)
         {
-            screenshotFilename = Application.dataPath + Time.time.ToString() + ".png";
+            screenshotFilename = Application.dataPath + "/" + Time.time.ToString() + ".png";
         }
         else
         {

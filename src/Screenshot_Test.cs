@@ -37,7 +37,7 @@ public class Screenshot_Test : MonoBehaviour
         // 플레이에 주머니에 저장
 		if(Application.platform == RuntimePlatform.OSXEditor)
 		{
-			screenshotFilename = Application.dataPath + Time.time.ToString() + ".png";
+			screenshotFilename = Application.dataPath + "/" + Time.time.ToString() + ".png";
 		}
 		else
 		{

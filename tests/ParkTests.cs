@@ -16,11 +16,13 @@ public abstract class ParkFeatureTest : EngineTest
 		void Set_Weak_Animal_AI(bool b) { got.Add(b); }
 	}
 
-	protected static void Join()
+	protected static void Join(bool master = true)
 	{
+		if (!master) PhotonNetwork.Host_AddRoom("Park", 1, 0);
 		PhotonNetwork.ConnectToMaster("", 0, "", "");
 		Host.Step();
-		PhotonNetwork.CreateRoom("Park", new RoomOptions(), null);
+		if (master) PhotonNetwork.CreateRoom("Park", new RoomOptions(), null);
+		else PhotonNetwork.JoinRandomRoom();
 		Host.Step();
 	}
 
@@ -144,11 +146,12 @@ public class ParkTests : ParkFeatureTest
 		Assert.Equal("", r.label_happy_time.text);
 	}
 
-	[Fact]
-	public void J44_chest_gives_its_coins_once_to_its_own_toucher_and_opens()
+	// A guest's touch reaches the master later: the chest pays and opens at once all the same.
+	[Theory, InlineData(true), InlineData(false)]
+	public void J44_chest_gives_its_coins_once_to_its_own_toucher_and_opens(bool master)
 	{
 		var hud = Hud();
-		Join();
+		Join(master);
 		Sound();
 		Prefab("BlueFireworkEffect");
 		GameObject Chest()
@@ -407,6 +410,6 @@ public class ParkTests : ParkFeatureTest
 		Assert.Empty(Directory.GetFiles(folder, "*.png"));
 		Assert.True(Host.Press("Screen Shot"));
 		Host.Step();
-		Png(Directory.GetFiles(folder, "*.png").Single(), 6, 2);
+		Png(Directory.GetFiles(Path.Combine(folder, "Data"), "*.png").Single(), 6, 2);
 	}
 }

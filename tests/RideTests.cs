@@ -189,6 +189,26 @@ public class RideTests : RideScene
 		}
 	}
 
+	[Fact]
+	public void J38_Freefall_gondola_climbs_and_swings_without_a_jump_in_a_second_run()
+	{
+		Park();
+		var ride = Ride(Rides[6], 0);
+		var freefall = ride.GetComponent<RideFreefall>();
+		Transform gondel = ride.transform.Find(Rides[6].Moves);
+		Host.Step();
+		for (int run = 0; run < 2; run++)
+		{
+			freefall.OnTriggerEnter_Teller();
+			Until(() => freefall.equipments_State == Equipments_State.Playing);
+			for (float y = 0; freefall.equipments_State == Equipments_State.Playing; y = gondel.localPosition.y)
+			{
+				Host.Step(0.1f);
+				Assert.InRange(gondel.localPosition.y - y, -1.5f, 1.5f);
+			}
+		}
+	}
+
 	public record W(Type Ride, string Car, int Count, string Boot, string Clip, int Gap, bool Locks);
 
 	static GameObject Track(W w, int owner)

@@ -97,7 +97,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return Host.Platform; } }
 		public static SystemLanguage systemLanguage { get { return Host.Language; } }
 		public static string persistentDataPath { get { return Host.DataFolder; } }
-		public static string dataPath { get { return Path.Combine(Host.DataFolder, "Data"); } }
+		public static string dataPath { get { return Directory.CreateDirectory(Path.Combine(Host.DataFolder, "Data")).FullName; } }
 		public static string loadedLevelName { get; internal set; } = "";
 		public static void LoadLevel(string name) { Host.pendingLevel = name; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
