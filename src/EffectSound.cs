@@ -15,11 +15,10 @@ public class EffectSound : MonoBehaviour {
 	}
 
 	void Set_Play (int n) {
-		if (!effect_flag || (audio.isPlaying && audio.clip == clip[n])) {
-			return;
+		if (effect_flag) {
+			audio.clip = clip[n];
+			audio.Play();
 		}
-		audio.clip = clip[n];
-		audio.Play();
 	}
 
 	void Play (int n) {

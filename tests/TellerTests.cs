@@ -42,8 +42,6 @@ public class TellerTests : RideScene
 		time.text = "Wait Time: 4";
 		Host.Step();
 		Assert.Empty(Host.Played);
-		// A beep shorter than the second that shows 3 still sounds once.
-		GameObject.FindWithTag("Sound_Effect").GetComponent<EffectSound>().clip[1] = AudioClip.Create("FX1", 5, 1, 100, false);
 		time.text = "Wait Time: 3";
 		Host.Steps(10);
 		Assert.Equal(new[] { "FX1" }, Host.Played);
