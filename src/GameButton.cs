@@ -276,7 +276,7 @@ public class GameButton : MonoBehaviour
 		_MobileSimpleRpgCamera.Controllable = false;
 		
 		GameObject obj = Instantiate(Resources.Load("Popup_Map", typeof(GameObject))) as GameObject;
-		GameObject M_obj = NGUITools.AddChild_NoCreateObject(PopupRoot.go, obj);
+		NGUITools.AddChild_NoCreateObject(PopupRoot.go, obj);
 	}
 	
 	// Option
@@ -288,7 +288,7 @@ public class GameButton : MonoBehaviour
 		_MobileSimpleRpgCamera.Controllable = false;
 		
 		GameObject obj = Instantiate(Resources.Load("Popup_Option", typeof(GameObject))) as GameObject;
-		GameObject M_obj = NGUITools.AddChild_NoCreateObject(PopupRoot.go, obj);
+		NGUITools.AddChild_NoCreateObject(PopupRoot.go, obj);
 	}
 	
 	// Map

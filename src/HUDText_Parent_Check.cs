@@ -19,7 +19,7 @@ public class HUDText_Parent_Check : MonoBehaviour
 		
 		if(!_PhotonView.isMine)
 		{
-			GameObject go = NGUITools.AddChild_NoCreateObject(HUDRoot.go, gameObject);
+			NGUITools.AddChild_NoCreateObject(HUDRoot.go, gameObject);
 		}
 	}
 

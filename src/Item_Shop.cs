@@ -176,7 +176,7 @@ public class Item_Shop : MonoBehaviour
 		
 		loaded_item = Instantiate(Resources.Load(resources_load_name , typeof(GameObject))) as GameObject;
 		
-		GameObject M_obj = NGUITools.AddChild_NoCreateObject(Items_Root[number], loaded_item);
+		NGUITools.AddChild_NoCreateObject(Items_Root[number], loaded_item);
 	}
 
 	public void Set_Point(int point)

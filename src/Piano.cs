@@ -7,7 +7,7 @@ public class Piano : MonoBehaviour
     
     void OnTriggerEnter(Collider other)
     {
-        if (((Component)other).transform.root.gameObject.tag == "Player")
+        if (other.transform.root.gameObject.tag == "Player")
         {
             audio.PlayOneShot(clip[key_number % 8]);
         }

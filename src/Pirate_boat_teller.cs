@@ -15,7 +15,7 @@ public class Pirate_boat_teller : MonoBehaviour
     void Start()
     {
         gameButton = Camera.main.GetComponent<GameButton>();
-        _RideSchiffschaukel = ((Component)(transform.root)).gameObject.GetComponent<RideSchiffschaukel>();
+        _RideSchiffschaukel = transform.root.gameObject.GetComponent<RideSchiffschaukel>();
         label = GameObject.FindWithTag("Label_Time").GetComponent<UILabel>();
     }
 
@@ -93,7 +93,7 @@ public class Pirate_boat_teller : MonoBehaviour
 				
 				if(enter_player.transform.parent == null)
 				{	
-					GameObject get_out_pos = ((Component)transform.root.Find("Get_Out_Position")).gameObject;
+					GameObject get_out_pos = transform.root.Find("Get_Out_Position").gameObject;
 					
 					enter_player.SendMessage("GetOut_NoRide", get_out_pos.GetComponent<Transform>(), SendMessageOptions.DontRequireReceiver);
 					

@@ -34,7 +34,7 @@ public class RideTopspin : MonoBehaviour {
 	private void Awake() {
 		_PhotonView = this.GetComponent<PhotonView>();
 
-		teller_collider = this.transform.Find("plattform").gameObject.GetComponent<BoxCollider>() as BoxCollider;
+		teller_collider = this.transform.Find("plattform").gameObject.GetComponent<BoxCollider>();
 		
         arme = this.transform.Find("rotationsarm_achse").gameObject;
         gondel = arme.transform.Find("gondel").gameObject;

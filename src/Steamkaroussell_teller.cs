@@ -16,7 +16,7 @@ public class Steamkaroussell_teller : MonoBehaviour
     void Start()
     {
         gameButton = Camera.main.GetComponent<GameButton>();
-        _RideDampfkarussell = ((Component)(transform.root)).gameObject.GetComponent<RideDampfkarussell>();
+        _RideDampfkarussell = transform.root.gameObject.GetComponent<RideDampfkarussell>();
         label = GameObject.FindWithTag("Label_Time").GetComponent<UILabel>();
     }
 
@@ -94,7 +94,7 @@ public class Steamkaroussell_teller : MonoBehaviour
 				
 				if(enter_player.transform.parent == null)
 				{	
-					GameObject get_out_pos = ((Component)transform.root.Find("Get_Out_Position")).gameObject;
+					GameObject get_out_pos = transform.root.Find("Get_Out_Position").gameObject;
 					Debug.Log("Get_Out_Position: " + get_out_pos.GetComponent<Transform>());
 					
 					enter_player.SendMessage("GetOut_NoRide", get_out_pos.GetComponent<Transform>(), SendMessageOptions.DontRequireReceiver);
