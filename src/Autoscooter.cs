@@ -59,8 +59,8 @@ public class Autoscooter : MonoBehaviour {
                 // ends in the same frame.
                 if (!player_ride_flag)
                 {
-                    GameObject[] debug = GameObject.FindGameObjectsWithTag("Wagen");
-                    if (debug.Length > 0)
+                    GameObject[] wagens = GameObject.FindGameObjectsWithTag("Wagen");
+                    if (wagens.Length > 0)
                     {
                         player_ride_flag = true;
                     }
@@ -113,10 +113,10 @@ public class Autoscooter : MonoBehaviour {
         // a new one.
         if (_PhotonView.isMine)
         {
-            Wagen_Ready[] drops = (Wagen_Ready[])FindObjectsOfType(typeof(Wagen_Ready));
-            foreach (Wagen_Ready drop in drops)
+            Wagen_Ready[] wagen_readys = (Wagen_Ready[])FindObjectsOfType(typeof(Wagen_Ready));
+            foreach (Wagen_Ready wagen_ready in wagen_readys)
             {
-                PhotonNetwork.Destroy(drop.gameObject);
+                PhotonNetwork.Destroy(wagen_ready.gameObject);
             }
             Wagen_Respawn[] wagen_respawns = (Wagen_Respawn[])FindObjectsOfType(typeof(Wagen_Respawn));
             foreach (Wagen_Respawn wagen_respawn in wagen_respawns)

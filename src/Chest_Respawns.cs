@@ -54,10 +54,10 @@ public class Chest_Respawns : MonoBehaviour {
 					equipments_State = Equipments_State.Idle;
 
 					check_time = 0;
-					GameObject[] _badguys = GameObject.FindGameObjectsWithTag("Chest");
-					for(int i=0; i<_badguys.Length; i++)
+					GameObject[] chests = GameObject.FindGameObjectsWithTag("Chest");
+					for(int i=0; i<chests.Length; i++)
 					{
-						PhotonNetwork.Destroy(_badguys[i].gameObject);
+						PhotonNetwork.Destroy(chests[i].gameObject);
 					}
 				}
 			}

@@ -374,10 +374,10 @@ public class GameButton : MonoBehaviour
 	        first_person_camera_camera.nearClipPlane = 1.4f;
 	        first_person_camera_camera.farClipPlane  = 180f;
 			
-			ChatParticipant _player_visible_flag = player.transform.Find("Pivot").gameObject.GetComponent<ChatParticipant>();
-			if(_player_visible_flag)
+			ChatParticipant _ChatParticipant = player.transform.Find("Pivot").gameObject.GetComponent<ChatParticipant>();
+			if(_ChatParticipant)
 			{
-				_player_visible_flag.Set_ChatParticipant_Visible(false);
+				_ChatParticipant.Set_ChatParticipant_Visible(false);
 			}
 		}
 		else
@@ -388,10 +388,10 @@ public class GameButton : MonoBehaviour
 		        Destroy(first_person_camera_camera);
 			}
 			
-			ChatParticipant _player_visible_flag = player.transform.Find("Pivot").gameObject.GetComponent<ChatParticipant>();
-			if(_player_visible_flag)
+			ChatParticipant _ChatParticipant = player.transform.Find("Pivot").gameObject.GetComponent<ChatParticipant>();
+			if(_ChatParticipant)
 			{
-				_player_visible_flag.Set_ChatParticipant_Visible(true);
+				_ChatParticipant.Set_ChatParticipant_Visible(true);
 			}
 		}
 	}

@@ -83,9 +83,9 @@ public class HUDText_Parent_Check : MonoBehaviour
 	{
 		Debug.Log("Search_viewID=======================: " + parent_ID);
 		
-		PhotonView[] array = FindObjectsOfType(typeof(PhotonView)) as PhotonView[];
+		PhotonView[] photonViews = FindObjectsOfType(typeof(PhotonView)) as PhotonView[];
 		
-		foreach (PhotonView photonView in array)
+		foreach (PhotonView photonView in photonViews)
 		{
 			if(photonView.viewID == parent_ID)
 			{

@@ -101,7 +101,7 @@ public class RideBreakdancer : MonoBehaviour {
 		}
 	}
 	
-	private void Init_Booster()
+	private void Init_Breakdancer()
 	{
 		teller_rotation = 0;
 		kreuz_rotation = 0;
@@ -165,7 +165,7 @@ public class RideBreakdancer : MonoBehaviour {
 			// solid.
 			teller_collider.isTrigger = true;	
 			GetOut_Player();	
-			Init_Booster();
+			Init_Breakdancer();
 		}
 		else if(equipments_State_tmp == Equipments_State.Idle && equipments_State == Equipments_State.Playing)
 		{

@@ -10,7 +10,7 @@ public class RideDampfkarussell : MonoBehaviour {
 	private float teller_rot;
 	private float sin;
 	private float ypos;
-	private float temp;
+	private float base_ypos;
 	private GameObject[] pferd;
 	
 	public Equipments_State equipments_State;
@@ -49,7 +49,7 @@ public class RideDampfkarussell : MonoBehaviour {
 	
 	
 		// One base height, the first horse's world Y, is used for all eight horses.
-		temp = pferd[0].transform.position.y;
+		base_ypos = pferd[0].transform.position.y;
 	}
 	
 	private void Init_Dampfkarussell()
@@ -60,7 +60,7 @@ public class RideDampfkarussell : MonoBehaviour {
 		for (int i = 0; i < 8; i++) 
 		{
 			// Puts every horse back on the base height after a ride.
-			pferd[i].transform.position = new Vector3(pferd[i].transform.position.x, temp, pferd[i].transform.position.z);
+			pferd[i].transform.position = new Vector3(pferd[i].transform.position.x, base_ypos, pferd[i].transform.position.z);
 		}
 
 		
@@ -130,7 +130,7 @@ public class RideDampfkarussell : MonoBehaviour {
 	
 		for (int i = 0; i < 8; i++) 
 		{
-			pferd[i].transform.position = new Vector3(pferd[i].transform.position.x, temp + ypos, pferd[i].transform.position.z);
+			pferd[i].transform.position = new Vector3(pferd[i].transform.position.x, base_ypos + ypos, pferd[i].transform.position.z);
 		}
 		
 		

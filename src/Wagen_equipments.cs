@@ -25,15 +25,15 @@ public class Wagen_equipments : MonoBehaviour {
 				GameObject[] wagens = GameObject.FindGameObjectsWithTag("Wagen");
 				if(wagens.Length==0)
 				{
-					Wagen_Ready[] photonViews = FindObjectsOfType(typeof(Wagen_Ready))as Wagen_Ready[];
-					foreach(Wagen_Ready pv in photonViews )
+					Wagen_Ready[] wagen_readys = FindObjectsOfType(typeof(Wagen_Ready))as Wagen_Ready[];
+					foreach(Wagen_Ready wagen_ready in wagen_readys )
 					{
-							PhotonNetwork.Destroy( pv.gameObject );
+							PhotonNetwork.Destroy( wagen_ready.gameObject );
 					}
-					Wagen_Respawn[] photonViews2 = FindObjectsOfType(typeof(Wagen_Respawn))as Wagen_Respawn[];
-					foreach(Wagen_Respawn pv in photonViews2 )
+					Wagen_Respawn[] wagen_respawns = FindObjectsOfType(typeof(Wagen_Respawn))as Wagen_Respawn[];
+					foreach(Wagen_Respawn wagen_respawn in wagen_respawns )
 					{
-							pv.Create_Wagen();
+							wagen_respawn.Create_Wagen();
 					}
 				}
 			}	
